@@ -49,7 +49,7 @@ public class ImageFader
 		}
 	}
 	
-	public void FadeOff(ImageBox uiitem, bool DestroyOnComplete)
+	public void FadeOff(ImageBox uiitem, bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		
@@ -63,7 +63,7 @@ public class ImageFader
 		FadeList.Add (fadeData);
 	}
 	
-	public void FadeTo(ImageBox uiitem, float AlphaTo, bool DestroyOnComplete)
+	public void FadeTo(ImageBox uiitem, float AlphaTo, bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		
@@ -77,7 +77,7 @@ public class ImageFader
 		FadeList.Add (fadeData);
 	}
 	
-	public void FadeTo(ImageBox uiitem, float AlphaTo, float speed, bool DestroyOnComplete)
+	public void FadeTo(ImageBox uiitem, float AlphaTo, float speed, bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		

@@ -48,7 +48,7 @@ public class TextFader
 		}
 	}
 	
-	public void FadeOff(Label uiitem, bool DestroyOnComplete)
+	public void FadeOff(Label uiitem, bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		
@@ -61,7 +61,7 @@ public class TextFader
 		FadeList.Add (fadeData);
 	}
 	
-	public void FadeTo(Label uiitem, float AlphaTo, bool DestroyOnComplete)
+	public void FadeTo(Label uiitem, float AlphaTo, bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		
@@ -74,7 +74,7 @@ public class TextFader
 		FadeList.Add (fadeData);
 	}
 	
-	public void FadeTo(Label uiitem, float AlphaTo, float speed,bool DestroyOnComplete)
+	public void FadeTo(Label uiitem, float AlphaTo, float speed,bool DestroyOnComplete = false)
 	{
 		DestroyOldFaders (uiitem);
 		

@@ -37,25 +37,25 @@ public class Cache
 		
 	};
 	
-	public enum CacheImages		
+	public enum Types		
 	{
-		touch,
-		button_blocked,
-		button_submit,
-		button_pause,
+		TouchPos,
+		WordBlocked,
+		Submit,
+		PauseButton,
 		
-		quit,
-		resume,
-		are_u_sure,
-		yes,
-		no,
+		Resume,
+		Menu,
+		Restart,
+		AreYouSure,
+		Confirm,
 		
-		icon_pause,
-		Panel,
-		PanelTT,
+		Pause,
+		Solutions,
+		SolutionsTime,
 		
-		missile,
-		bomb,
+		Missile,
+		Bomb,
 		
 	};
 	
