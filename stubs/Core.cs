@@ -2,6 +2,8 @@
 using System;
 using N = System.Numerics;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
+
 namespace Sce.PlayStation.Core
 {
 	public struct Vector2
