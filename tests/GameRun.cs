@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Sce.PlayStation.Core.Input;
+using Sce.PlayStation.HighLevel.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -59,6 +60,16 @@ public static class GameRun
 		Run(1.0f);
 	}
 
+	/// <summary>
+	/// From the main menu into a game of that mode, past its first touch pause.
+	/// </summary>
+	public static void StartGame(AppMain.GameModes mode, bool keepSave = false)
+	{
+		ToMainMenu(keepSave);
+		Tap(480, mode == AppMain.GameModes.Relaxed ? 287 : 344);
+		Run(1.3f);
+	}
+
 	public static void Run(float seconds)
 	{
 		for (int i = 0; i < (int)Math.Round(seconds * 60); i++)
@@ -89,6 +100,79 @@ public static class GameRun
 	{
 		Frame(At(TouchStatus.Down, x, y));
 		Frame(At(TouchStatus.Up, x, y));
+	}
+
+	/// <summary>
+	/// A touch down at one point, held 0.2 s, and up at another.
+	/// </summary>
+	public static void Swipe(float x0, float y0, float x1, float y1)
+	{
+		Frame(At(TouchStatus.Down, x0, y0));
+		Run(0.2f);
+		Frame(At(TouchStatus.Up, x1, y1));
+		Run(0.5f);
+	}
+
+	/// <summary>
+	/// The middle of each collision cell on screen: 0-8 Top, 9-17 Front, 18-26 Left.
+	/// </summary>
+	public static readonly int[,] Cell = {
+		{238, 197}, {281, 172}, {325, 147}, {281, 222}, {325, 197}, {368, 172}, {325, 247}, {368, 222}, {411, 197},
+		{346, 384}, {346, 334}, {346, 284}, {390, 359}, {390, 309}, {390, 259}, {433, 334}, {433, 284}, {433, 234},
+		{217, 334}, {217, 284}, {217, 234}, {260, 359}, {260, 309}, {260, 259}, {303, 384}, {303, 334}, {303, 284},
+	};
+
+	public static void TapCell(int cell)
+	{
+		Tap(Cell[cell, 0], Cell[cell, 1]);
+	}
+
+	/// <summary>
+	/// The WORD label: the selected letters.
+	/// </summary>
+	public static string Word()
+	{
+		return LabelAt(790, 400);
+	}
+
+	/// <summary>
+	/// The letters on the 27 visible cells, read as a player does: a tap on each shows its letter,
+	/// a second tap takes it off again.
+	/// </summary>
+	public static string Letters()
+	{
+		string letters = "";
+		for (int cell = 0; cell < 27; cell++)
+		{
+			TapCell(cell);
+			letters += Word();
+			TapCell(cell);
+		}
+		return letters;
+	}
+
+	public static string LabelAt(float x, float y)
+	{
+		Label label = AppMain.myScene.RootWidget.Children.OfType<Label>().FirstOrDefault(l => l.X == x && l.Y == y && l.Alpha > 0);
+		return label == null ? null : label.Text;
+	}
+
+	/// <summary>
+	/// One frame of acceleration, as a motion line gives it.
+	/// </summary>
+	public static void Motion(float ax, float ay, float az)
+	{
+		Sce.PlayStation.Core.Input.Motion.Frame.Acceleration = new Sce.PlayStation.Core.Vector3(ax, ay, az);
+		Frame();
+		Sce.PlayStation.Core.Input.Motion.Frame.Acceleration = new Sce.PlayStation.Core.Vector3(0, -1, 0);
+	}
+
+	/// <summary>
+	/// The 2D sprites that show, as "file alpha".
+	/// </summary>
+	public static List<string> Sprites()
+	{
+		return SpriteRendererManager.scene.Children.OfType<Sce.PlayStation.HighLevel.GameEngine2D.SpriteUV>().Where(s => s.Color.W > 0).Select(s => s.TextureInfo.Texture.FileName + " " + s.Color.W).ToList();
 	}
 
 	/// <summary>
