@@ -35,13 +35,13 @@ public class AppMain
 	public static ParticleManager Particle;
 
 	public static bool FirstTime = true;
-	public static string FEFirstScreen = "mainmenu";
+	public static string FEFirstScreen;
 
 	public static float XRatio;
 	public static float YRatio;
 	public static float BestRatio;
 
-	public static bool OptionSoundOn = true;
+	public static bool OptionSoundOn;
 	public static bool Tutorial1Done;
 	public static bool Tutorial2Done;
 	public static bool Tutorial3Done;

@@ -41,7 +41,7 @@ namespace Sce.PlayStation.Core.Graphics
 
 	public class Texture2D
 	{
-		public readonly string FileName;
+		internal readonly string FileName;
 		public readonly int Width;
 		public readonly int Height;
 

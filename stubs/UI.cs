@@ -34,19 +34,16 @@ namespace Sce.PlayStation.HighLevel.UI
 
 	public class UIFont
 	{
-		public readonly int Size;
-
 		public UIFont(string filename, int size, FontStyle style)
 		{
 			File.OpenRead(filename).Dispose();
-			Size = size;
 		}
 	}
 
 	/// <summary>Width and Height come from the PNG and stay after Dispose.</summary>
 	public class ImageAsset
 	{
-		public readonly string FileName;
+		internal readonly string FileName;
 		public readonly int Width;
 		public readonly int Height;
 
@@ -87,8 +84,8 @@ namespace Sce.PlayStation.HighLevel.UI
 			Height = height;
 		}
 
-		public float Left { get { return X - Width * ((int)PivotType % 3) / 2.0f; } }
-		public float Top { get { return Y - Height * ((int)PivotType / 3) / 2.0f; } }
+		internal float Left { get { return X - Width * ((int)PivotType % 3) / 2.0f; } }
+		internal float Top { get { return Y - Height * ((int)PivotType / 3) / 2.0f; } }
 
 		public bool HitTest(Vector2 p)
 		{
