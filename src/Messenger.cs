@@ -6,53 +6,67 @@ using System.Collections.Generic;
 /// </summary>
 public static class Messenger
 {
-	static Dictionary<string, List<Action>> Listeners = new Dictionary<string, List<Action>>();
-
 	public static void AddListener(string name, Action listener)
 	{
-		if (!Listeners.ContainsKey(name))
-			Listeners[name] = new List<Action>();
-		Listeners[name].Add(listener);
+		Listeners<Action>.Add(name, listener);
 	}
 
 	public static void RemoveListener(string name, Action listener)
 	{
-		if (Listeners.ContainsKey(name))
-			Listeners[name].Remove(listener);
+		Listeners<Action>.Remove(name, listener);
 	}
 
 	public static void Broadcast(string name)
 	{
-		if (!Listeners.ContainsKey(name))
-			return;
-		// A copy, so a listener may add or remove listeners while it runs.
-		foreach (Action listener in Listeners[name].ToArray())
+		foreach (Action listener in Listeners<Action>.Of(name))
 			listener();
 	}
 }
 
 public static class Messenger<T>
 {
-	static Dictionary<string, List<Action<T>>> Listeners = new Dictionary<string, List<Action<T>>>();
-
 	public static void AddListener(string name, Action<T> listener)
 	{
-		if (!Listeners.ContainsKey(name))
-			Listeners[name] = new List<Action<T>>();
-		Listeners[name].Add(listener);
+		Listeners<Action<T>>.Add(name, listener);
 	}
 
 	public static void RemoveListener(string name, Action<T> listener)
 	{
-		if (Listeners.ContainsKey(name))
-			Listeners[name].Remove(listener);
+		Listeners<Action<T>>.Remove(name, listener);
 	}
 
 	public static void Broadcast(string name, T arg)
 	{
-		if (!Listeners.ContainsKey(name))
-			return;
-		foreach (Action<T> listener in Listeners[name].ToArray())
+		foreach (Action<T> listener in Listeners<Action<T>>.Of(name))
 			listener(arg);
+	}
+}
+
+/// <summary>
+/// The listeners of each name, for one kind of listener.
+/// </summary>
+static class Listeners<D> where D : Delegate
+{
+	static Dictionary<string, List<D>> ByName = new Dictionary<string, List<D>>();
+
+	public static void Add(string name, D listener)
+	{
+		if (!ByName.ContainsKey(name))
+			ByName[name] = new List<D>();
+		ByName[name].Add(listener);
+	}
+
+	public static void Remove(string name, D listener)
+	{
+		if (ByName.ContainsKey(name))
+			ByName[name].Remove(listener);
+	}
+
+	/// <summary>
+	/// A copy, so a listener may add or remove listeners while it runs.
+	/// </summary>
+	public static D[] Of(string name)
+	{
+		return ByName.ContainsKey(name) ? ByName[name].ToArray() : new D[0];
 	}
 }
