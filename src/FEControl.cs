@@ -230,10 +230,8 @@ public class FEControl
 		{
 			IA = new ImageAsset(sfalse);
 		}
+		// The box keeps the asset until the next call or its FadeOff disposes it.
 		IB.Image = IA;
-		// The asset is disposed right after assignment. The ImageBox keeps reading Width and
-		// Height from it afterwards.
-		IA.Dispose();
 		IB.SetSize(IB.Image.Width * AppMain.BestRatio, IB.Image.Height * AppMain.BestRatio);
 	}
 

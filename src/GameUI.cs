@@ -468,7 +468,7 @@ public class GameUI : GameObjectLink
 	
 	private void DestroyTouch()
 	{
-		ImageFader.instance.FadeOff(TouchBox,true);
+		ImageFader.instance.FadeOff(TouchBox);
 		TouchBox = null;
 	}
 	
@@ -869,7 +869,6 @@ public class GameUI : GameObjectLink
 			IA = new ImageAsset ("/Application/Resources/GameUI/volume_off.png");
 		}
 		VolumeButton.Image = IA;
-		IA.Dispose();
 		VolumeButton.Anchors = Anchors.None;
 		VolumeButton.Visible = true;
 		VolumeButton.PivotType = PivotType.MiddleCenter;
@@ -888,7 +887,7 @@ public class GameUI : GameObjectLink
 	
 	private void DestroyVolume()
 	{
-		ImageFader.instance.FadeOff(VolumeButton);
+		ImageFader.instance.FadeOff(VolumeButton,true);
 		VolumeButton = null;
 	}
 	
@@ -919,7 +918,6 @@ public class GameUI : GameObjectLink
 		}
 
 		IB.Image = IA;
-		IA.Dispose();
 		IB.SetSize(
 			(float)IB.Image.Width*AppMain.BestRatio,
 			(float)IB.Image.Height*AppMain.BestRatio
@@ -1054,6 +1052,7 @@ public class GameUI : GameObjectLink
 	
 	private void DestroySwipePanel()
 	{
+		SwipePanel[0].Image.Dispose();
 		for (int i = 0 ; i < SwipePanel.Length ; i++)
 		{
 			SwipePanel[i].Dispose();
@@ -1333,7 +1332,6 @@ public class GameUI : GameObjectLink
 			// "4x.png".
 			ImageAsset IA = new ImageAsset("/Application/Resources/GameUI/" + (i+2) + "x.png");
 			Multipliers[i].Image = IA;
-			IA.Dispose();
 			Multipliers[i].Anchors = Anchors.None;
 			Multipliers[i].Visible = true;
 			Multipliers[i].PivotType = PivotType.MiddleCenter;
@@ -1359,7 +1357,7 @@ public class GameUI : GameObjectLink
 		int LaMax = 3;
 		for (int i = 0 ; i < LaMax; i++)
 		{
-			ImageFader.instance.FadeOff(Multipliers[i]);
+			ImageFader.instance.FadeOff(Multipliers[i],true);
 			Multipliers[i] = null;
 		}
 	}

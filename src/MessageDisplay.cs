@@ -25,10 +25,14 @@ public class MessageDisplay : GameObjectLink
 	{
 		// End needs init to have run, since Image is only made there.
 		Image.Image.Dispose();
+		AppMain.myScene.RootWidget.RemoveChild(Image);
 		Image.Dispose();
 		Image = null;
 		if (ScoreText != null)
+		{
+			AppMain.myScene.RootWidget.RemoveChild(ScoreText);
 			ScoreText.Dispose();
+		}
 	}
 
 	public override void Update()
@@ -48,7 +52,6 @@ public class MessageDisplay : GameObjectLink
 		Image = new ImageBox();
 		ImageAsset image = new ImageAsset(imagefile);
 		Image.Image = image;
-		image.Dispose();
 		Image.Anchors = Anchors.None;
 		Image.Alpha = 0.0f;
 		Image.Visible = true;

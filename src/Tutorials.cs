@@ -150,7 +150,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/1.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -182,7 +181,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/2.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -209,7 +207,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/3.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -236,7 +233,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/4.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -263,7 +259,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/5.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -289,7 +284,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/6.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -316,7 +310,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/7.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -343,7 +336,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/8.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		
@@ -370,7 +362,6 @@ public class Tutorials :  GameObjectLink
 		ImageAsset img;
 		img  = new ImageAsset("/Application/Resources/tutorials/9.png");
 		Tutorial.Image = img;
-		img.Dispose();
 		
 		Tutorial.Visible = true;
 		

@@ -101,7 +101,6 @@ public class Cache
 			Console.Write("Loading "+ImageFiles[i]+"\n");
 			ImageAsset img = new ImageAsset(ImageFiles[i]);
 			Images[i] = img;
-			img.Dispose();
 		}
 	}
 }

@@ -46,7 +46,6 @@ public class credits : FEBase
 		UIImages[index] = new ImageBox();
         ImageAsset image = new ImageAsset("/Application/Resources/Frontend/back.png");
         UIImages[index].Image = image;
-        image.Dispose();
 		UIImages[index].Alpha = 0;
 		UIImages[index].Anchors = Anchors.None;
 		UIImages[index].Visible = true;

@@ -49,7 +49,6 @@ public class highscores : FEBase
         UIImages[index] = new ImageBox();
         ImageAsset image = new ImageAsset ("/Application/Resources/Frontend/highscores/highscore_frames.png");
         UIImages[index].Image = image;
-        image.Dispose();
         
 		UIImages[index].Alpha = 0;
 		UIImages[index].Anchors = Anchors.None;
@@ -77,7 +76,6 @@ public class highscores : FEBase
 		UIImages[index] = new ImageBox();
         image = new ImageAsset("/Application/Resources/Frontend/back.png");
         UIImages[index].Image = image;
-        image.Dispose();
 		UIImages[index].Alpha = 0;
 		UIImages[index].Anchors = Anchors.None;
 		UIImages[index].Visible = true;

@@ -51,7 +51,6 @@ public class mainmenu : FEBase
 			UIImages[index] = new ImageBox();
 			IA = new ImageAsset("/Application/Resources/Frontend/MainMenu/startscreen_frames.png");
 			UIImages[index].Image = IA;
-			IA.Dispose();
 
 			UIImages[index].Alpha = 0.0f;
 			// Anchors is set twice. Only the second value, Left|Top, takes effect.
@@ -76,7 +75,6 @@ public class mainmenu : FEBase
 		UIImages[index] = new ImageBox();
 		IA = new ImageAsset("/Application/Resources/Frontend/MainMenu/startscreen_logo.png");
 		UIImages[index].Image = IA;
-		IA.Dispose();
 
 		UIImages[index].Alpha = 0.0f;
 		UIImages[index].Anchors = Anchors.None;

@@ -30,9 +30,8 @@ public class titlescreen : FEBase {
 		int arrayNumber = 0;
 		UIImages[arrayNumber] = new ImageBox();
 		ImageAsset image = new ImageAsset("/Application/Resources/Frontend/titlescreen/startgame.png");
+		// The box keeps the asset; End's FadeOff disposes it.
 		UIImages[arrayNumber].Image = image;
-		// The ImageBox is sized from its Image below after this asset is disposed.
-		image.Dispose();
 		UIImages[arrayNumber].Anchors = Anchors.None;
 		UIImages[arrayNumber].Alpha = 0.0f;
 		UIImages[arrayNumber].Visible = true;

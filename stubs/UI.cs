@@ -40,12 +40,13 @@ namespace Sce.PlayStation.HighLevel.UI
 		}
 	}
 
-	/// <summary>Width and Height come from the PNG and stay after Dispose.</summary>
+	/// <summary>Width and Height come from the PNG and stay after Dispose; a disposed asset draws nothing.</summary>
 	public class ImageAsset
 	{
 		internal readonly string FileName;
 		public readonly int Width;
 		public readonly int Height;
+		internal bool Disposed;
 
 		public ImageAsset(string filename)
 		{
@@ -55,6 +56,7 @@ namespace Sce.PlayStation.HighLevel.UI
 
 		public void Dispose()
 		{
+			Disposed = true;
 		}
 	}
 
@@ -124,7 +126,7 @@ namespace Sce.PlayStation.HighLevel.UI
 
 		internal override string Describe()
 		{
-			return "ImageBox " + (Image == null ? "-" : Image.FileName) + " " + X + "," + Y + " " + Width + "x" + Height;
+			return "ImageBox " + (Image == null || Image.Disposed ? "-" : Image.FileName) + " " + X + "," + Y + " " + Width + "x" + Height;
 		}
 	}
 

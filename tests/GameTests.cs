@@ -240,6 +240,12 @@ public class GameTests
 		GameRun.Run(5.1f);
 		Assert.Null(AppMain.CubeManager);
 		Assert.True(GameRun.Shows("Label \"RELAXED\" 480,287"));
+
+		// The next game's touch marker, held down, still has the cached image the last game showed.
+		GameRun.Tap(480, 287);
+		GameRun.Run(1.3f);
+		Messenger<TouchInformation>.Broadcast("TouchHeld", new TouchInformation(0, 0, 0));
+		Assert.True(GameRun.Shows("ImageBox /Application/Resources/touch.png 480,272"));
 	}
 
 	[Fact]
