@@ -16,6 +16,7 @@ public class Music
 	static float VolumeWant = 1.0f;
 	static float VolumeIs = 0.0f;
 	static bool StartNextTrack = false;
+	static bool NextLoop = true;
 	static float offtime = -1f;
 
 	public Music()
@@ -44,8 +45,9 @@ public class Music
 
 	public static void PlayGameMusic(AppMain.GameModes mode,bool Looped)
 	{
-		bgmPlayer.Loop = Looped;
+		NextLoop = Looped;
 		offtime = -1f;
+		if (Nextbgm != null) Nextbgm.Dispose();
 		if (mode == AppMain.GameModes.Relaxed)
 			Nextbgm = new Bgm("/Application/Resources/Audio/MUSIC/Relaxed.mp3");
 		else
@@ -60,7 +62,9 @@ public class Music
 
 	public static void PlayMenuMusic()
 	{
+		if (Nextbgm != null) Nextbgm.Dispose();
 		Nextbgm = new Bgm("/Application/Resources/Audio/MUSIC/menu.mp3");
+		NextLoop = true;
 		offtime = -1f;
 		VolumeWant = 0;
 		StartNextTrack = true;
@@ -136,7 +140,7 @@ public class Music
 			bgm = Nextbgm;
 			Nextbgm = null;
 			bgmPlayer = bgm.CreatePlayer();
-			bgmPlayer.Loop = true;
+			bgmPlayer.Loop = NextLoop;
 			bgmPlayer.Volume = 0.0f;
 			bgmPlayer.Play();
 			VolumeIs = 0.0f;

@@ -355,11 +355,17 @@ public class GameTests
 		Assert.NotEqual(before, after);
 	}
 
+	static Sce.PlayStation.Core.Audio.BgmPlayer MusicPlayer()
+	{
+		return (Sce.PlayStation.Core.Audio.BgmPlayer)typeof(Music).GetField("bgmPlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+	}
+
 	[Fact]
 	public void EachModePlaysItsTrackAndEffectsStaySilentWithSoundOff()
 	{
 		GameRun.StartGame(AppMain.GameModes.TimeLimit);
 		Assert.Contains("[audio] play /Application/Resources/Audio/MUSIC/Timed.mp3", GameRun.Log.ToString());
+		Assert.False(MusicPlayer().Loop);
 		GameRun.TapCell(4);
 		Assert.Contains("[audio] play /Application/Resources/Audio/INGAMEFX/letter_tap_ok.wav", GameRun.Log.ToString());
 
@@ -368,6 +374,7 @@ public class GameTests
 		GameRun.Tap(480, 287);
 		GameRun.Run(1.3f);
 		Assert.Contains("[audio] play /Application/Resources/Audio/MUSIC/Relaxed.mp3", GameRun.Log.ToString());
+		Assert.True(MusicPlayer().Loop);
 		GameRun.TapCell(4);
 		GameRun.Tap(790, 470);
 		Assert.DoesNotContain("[audio] play /Application/Resources/Audio/INGAMEFX", GameRun.Log.ToString());
