@@ -115,7 +115,7 @@ public class ImageFader
 			{
 				// Alpha moves by Speed per second. At the default 1.5, a full fade from 0 to 1
 				// takes about 0.67 s.
-				alpha += FadeList[i].Speed * Time.deltaTime;
+				alpha += FadeList[i].Speed * (FadeList[i].UseRealTime ? Time.RealdeltaTime : Time.deltaTime);
 				if (alpha >= FadeList[i].AlphaTo)
 				{
 					// Clamp to the target so the fade never overshoots, and mark the entry
@@ -126,7 +126,7 @@ public class ImageFader
 			} else
 			if (alpha > FadeList[i].AlphaTo)
 			{
-				alpha -= FadeList[i].Speed * Time.deltaTime;
+				alpha -= FadeList[i].Speed * (FadeList[i].UseRealTime ? Time.RealdeltaTime : Time.deltaTime);
 				if (alpha <= FadeList[i].AlphaTo)
 				{
 					alpha = FadeList[i].AlphaTo;
