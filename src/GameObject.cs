@@ -49,6 +49,14 @@ public class GameObjectLink
 		PendingCalls.Add(call);
 	}
 
+	/// <summary>
+	/// Drops the pending calls of the method name.
+	/// </summary>
+	public void CancelInvoke(string name)
+	{
+		PendingCalls.RemoveAll(call => call.name == name);
+	}
+
 	public void UpdateInvokes()
 	{
 		List<PendingCall> due = new List<PendingCall>();

@@ -233,8 +233,8 @@ public class GameUI : GameObjectLink
 		}
 		else
 		{
-			// Paused: button 0 (Resume image) opens the quit question and button 1 (Menu image)
-			// sends Pause again to leave the pause.
+			// Paused: button 0 (Types.Resume, quit.png) opens the quit question and button 1
+			// (Types.Menu, resume.png) sends Pause again to leave the pause.
 			if (PauseMessageButtons[0].HitTest(TP))
 			{
 				QuitQuestion(true);
@@ -1370,6 +1370,7 @@ public class GameUI : GameObjectLink
 	{
 		if (MultDisplaying!=-1)
 		{
+			CancelInvoke("DisplayMultiplierOff");
 			DisplayMultiplierOff();
 		}
 		switch (mult)
