@@ -117,11 +117,12 @@ public class HighScoreData {
 
 	static int TableSort(HSData x, HSData y)
 	{
-		// Orders scores descending. It never returns 0, so equal scores are not kept in a fixed
-		// order.
+		// Orders scores descending; equal scores compare as 0.
 		if(x.score>y.score)
 			return -1;
-		return 1;
+		if(x.score<y.score)
+			return 1;
+		return 0;
 	}
 			
 //------------------------------------------------------------------------
