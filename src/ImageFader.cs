@@ -110,12 +110,13 @@ public class ImageFader
 		for (int i = 0; i < FadeList.Count; i++)
 		{
 			float alpha = FadeList[i].uiitem.Alpha;
+			float delta = FadeList[i].UseRealTime ? Time.RealdeltaTime : Time.deltaTime;
 			
 			if (alpha <= FadeList[i].AlphaTo)
 			{
 				// Alpha moves by Speed per second. At the default 1.5, a full fade from 0 to 1
 				// takes about 0.67 s.
-				alpha += FadeList[i].Speed * (FadeList[i].UseRealTime ? Time.RealdeltaTime : Time.deltaTime);
+				alpha += FadeList[i].Speed * delta;
 				if (alpha >= FadeList[i].AlphaTo)
 				{
 					// Clamp to the target so the fade never overshoots, and mark the entry
@@ -126,7 +127,7 @@ public class ImageFader
 			} else
 			if (alpha > FadeList[i].AlphaTo)
 			{
-				alpha -= FadeList[i].Speed * (FadeList[i].UseRealTime ? Time.RealdeltaTime : Time.deltaTime);
+				alpha -= FadeList[i].Speed * delta;
 				if (alpha <= FadeList[i].AlphaTo)
 				{
 					alpha = FadeList[i].AlphaTo;
