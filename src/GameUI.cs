@@ -233,8 +233,8 @@ public class GameUI : GameObjectLink
 		}
 		else
 		{
-			// Paused: button 0 (Types.Resume, quit.png) opens the quit question and button 1
-			// (Types.Menu, resume.png) sends Pause again to leave the pause.
+			// Paused: button 0 (Quit) opens the quit question and button 1 (Resume) sends Pause
+			// again to leave the pause.
 			if (PauseMessageButtons[0].HitTest(TP))
 			{
 				QuitQuestion(true);
@@ -685,7 +685,7 @@ public class GameUI : GameObjectLink
 	}
 	
 	/// <summary>
-	/// Pausing shows only the Resume and Menu buttons; the quit-question buttons are handled by
+	/// Pausing shows only the Quit and Resume buttons; the quit-question buttons are handled by
 	/// QuitQuestion.
 	/// </summary>
 	private void GamePaused(bool paused)
@@ -723,7 +723,7 @@ public class GameUI : GameObjectLink
 	private void InitPauseMessage()
 	{
 		PauseMessage = new ImageBox ();
-		// Button slots: 0 Resume, 1 Menu, 2 Restart image, 3 AreYouSure image, 4 Confirm image.
+		// Button slots: 0 Quit, 1 Resume, 2 AreYouSure image, 3 Yes, 4 No.
 		// TouchTap and QuitQuestion refer to them by these indices.
 		PauseMessageButtons = new ImageBox[5];
 		
@@ -751,7 +751,7 @@ public class GameUI : GameObjectLink
 		int i = 0;
 		 
 		PauseMessageButtons[i] = new ImageBox ();
-		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Resume];
+		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Quit];
 		PauseMessageButtons[i].Anchors = Anchors.None;
 		PauseMessageButtons[i].Visible = false;
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
@@ -768,7 +768,7 @@ public class GameUI : GameObjectLink
 		Y += 68.0f * AppMain.YRatio;
 		i++;
 		PauseMessageButtons[i] = new ImageBox ();
-		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Menu];
+		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Resume];
 		PauseMessageButtons[i].Anchors = Anchors.None;
 		PauseMessageButtons[i].Visible = false;
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
@@ -782,12 +782,12 @@ public class GameUI : GameObjectLink
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 		
-		// Slot 2 is reset to Y 350, the Resume position, because it only shows while buttons 0 and
+		// Slot 2 is reset to Y 350, the Quit position, because it only shows while buttons 0 and
 		// 1 are hidden.
 		Y = 350.0f * AppMain.YRatio;
 		i++;
 		PauseMessageButtons[i] = new ImageBox ();
-		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Restart];
+		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.AreYouSure];
 		PauseMessageButtons[i].Anchors = Anchors.None;
 		PauseMessageButtons[i].Visible = false;
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
@@ -806,7 +806,7 @@ public class GameUI : GameObjectLink
 		Y += 40.0f * AppMain.YRatio;
 		i++;
 		PauseMessageButtons[i] = new ImageBox ();
-		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.AreYouSure];
+		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Yes];
 		PauseMessageButtons[i].Anchors = Anchors.None;
 		PauseMessageButtons[i].Visible = false;
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
@@ -822,7 +822,7 @@ public class GameUI : GameObjectLink
 		X = 360.0f * AppMain.XRatio;
 		i++;
 		PauseMessageButtons[i] = new ImageBox ();
-		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.Confirm];
+		PauseMessageButtons[i].Image = Cache.Images[(int)Cache.Types.No];
 		PauseMessageButtons[i].Anchors = Anchors.None;
 		PauseMessageButtons[i].Visible = false;
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;

@@ -44,11 +44,11 @@ public class Cache
 		Submit,
 		PauseButton,
 		
+		Quit,
 		Resume,
-		Menu,
-		Restart,
 		AreYouSure,
-		Confirm,
+		Yes,
+		No,
 		
 		Pause,
 		Solutions,
