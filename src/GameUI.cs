@@ -124,8 +124,8 @@ public class GameUI : GameObjectLink
 		// 0 gives 480 and 0.5 gives 960, then the result is scaled by XRatio. TouchTap and
 		// CheckSwipePanel use the same mapping, so hit tests here match the layout positions used
 		// in the Init methods.
-		Vector2 TP = new Vector2((960.0f*((float)TI.Position.X+0.5f)),
-                    (544.0f*((float)TI.Position.Y+0.5f)));
+		Vector2 TP = new Vector2((960.0f*(TI.Position.X+0.5f)),
+                    (544.0f*(TI.Position.Y+0.5f)));
 		TP.X = TP.X * AppMain.XRatio;
 		TP.Y = TP.Y * AppMain.YRatio;
 		
@@ -140,8 +140,8 @@ public class GameUI : GameObjectLink
 
 	private void TouchTap(TouchInformation TI)
 	{
-		Vector2 TP = new Vector2((960.0f*((float)TI.Position.X+0.5f)),
-                    (544.0f*((float)TI.Position.Y+0.5f)));
+		Vector2 TP = new Vector2((960.0f*(TI.Position.X+0.5f)),
+                    (544.0f*(TI.Position.Y+0.5f)));
 		TP.X = TP.X * AppMain.XRatio;
 		TP.Y = TP.Y * AppMain.YRatio;
 		
@@ -252,8 +252,8 @@ public class GameUI : GameObjectLink
 	/// </summary>
 	public bool CheckSwipePanel(TouchInformation TI)
 	{
-		Vector2 TP = new Vector2((960.0f*((float)TI.Position.X+0.5f)),
-                    (544.0f*((float)TI.Position.Y+0.5f)));
+		Vector2 TP = new Vector2((960.0f*(TI.Position.X+0.5f)),
+                    (544.0f*(TI.Position.Y+0.5f)));
 		TP.X = TP.X * AppMain.XRatio;
 		TP.Y = TP.Y * AppMain.YRatio;
 		
@@ -459,8 +459,8 @@ public class GameUI : GameObjectLink
 		TouchBox.PivotType = PivotType.MiddleCenter;
 		TouchBox.SetPosition(X,Y);
 		TouchBox.SetSize(
-			(float)TouchBox.Image.Width*AppMain.BestRatio,
-			(float)TouchBox.Image.Height*AppMain.BestRatio
+			TouchBox.Image.Width*AppMain.BestRatio,
+			TouchBox.Image.Height*AppMain.BestRatio
 		);
 		TouchBox.Alpha = 1.0f;
 		AppMain.myScene.RootWidget.AddChildLast(TouchBox);
@@ -495,8 +495,8 @@ public class GameUI : GameObjectLink
 		WordBlockedBox.PivotType = PivotType.MiddleCenter;
 		WordBlockedBox.SetPosition(X,Y);
 		WordBlockedBox.SetSize(
-			(float)WordBlockedBox.Image.Width*AppMain.BestRatio,
-			(float)WordBlockedBox.Image.Height*AppMain.BestRatio
+			WordBlockedBox.Image.Width*AppMain.BestRatio,
+			WordBlockedBox.Image.Height*AppMain.BestRatio
 		);
 		WordBlockedBox.Alpha = 0.0f;
 		ImageFader.instance.FadeTo(WordBlockedBox,1.0f);
@@ -530,8 +530,8 @@ public class GameUI : GameObjectLink
 		SubmitBox.PivotType = PivotType.MiddleCenter;
 		SubmitBox.SetPosition(X,Y);
 		SubmitBox.SetSize(
-			(float)SubmitBox.Image.Width*AppMain.BestRatio,
-			(float)SubmitBox.Image.Height*AppMain.BestRatio
+			SubmitBox.Image.Width*AppMain.BestRatio,
+			SubmitBox.Image.Height*AppMain.BestRatio
 		);
 		SubmitBox.Alpha = 0.0f;
 		ImageFader.instance.FadeTo(SubmitBox,1.0f);
@@ -741,8 +741,8 @@ public class GameUI : GameObjectLink
 		PauseMessage.PivotType = PivotType.MiddleCenter;
 		PauseMessage.SetPosition(X,Y);
 		PauseMessage.SetSize(
-			(float)PauseMessage.Image.Width*AppMain.BestRatio,
-			(float)PauseMessage.Image.Height*AppMain.BestRatio
+			PauseMessage.Image.Width*AppMain.BestRatio,
+			PauseMessage.Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessage);
 		
@@ -760,8 +760,8 @@ public class GameUI : GameObjectLink
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
 		PauseMessageButtons[i].SetPosition(X,Y);
 		PauseMessageButtons[i].SetSize(
-			(float)PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
-			(float)PauseMessageButtons[i].Image.Height*AppMain.BestRatio
+			PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
+			PauseMessageButtons[i].Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 		
@@ -777,8 +777,8 @@ public class GameUI : GameObjectLink
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
 		PauseMessageButtons[i].SetPosition(X,Y);
 		PauseMessageButtons[i].SetSize(
-			(float)PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
-			(float)PauseMessageButtons[i].Image.Height*AppMain.BestRatio
+			PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
+			PauseMessageButtons[i].Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 		
@@ -796,8 +796,8 @@ public class GameUI : GameObjectLink
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
 		PauseMessageButtons[i].SetPosition(X,Y);
 		PauseMessageButtons[i].SetSize(
-			(float)PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
-			(float)PauseMessageButtons[i].Image.Height*AppMain.BestRatio
+			PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
+			PauseMessageButtons[i].Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 		
@@ -815,8 +815,8 @@ public class GameUI : GameObjectLink
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
 		PauseMessageButtons[i].SetPosition(X,Y);
 		PauseMessageButtons[i].SetSize(
-			(float)PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
-			(float)PauseMessageButtons[i].Image.Height*AppMain.BestRatio
+			PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
+			PauseMessageButtons[i].Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 		X = 360.0f * AppMain.XRatio;
@@ -831,8 +831,8 @@ public class GameUI : GameObjectLink
 		PauseMessageButtons[i].PivotType = PivotType.MiddleCenter;
 		PauseMessageButtons[i].SetPosition(X,Y);
 		PauseMessageButtons[i].SetSize(
-			(float)PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
-			(float)PauseMessageButtons[i].Image.Height*AppMain.BestRatio
+			PauseMessageButtons[i].Image.Width*AppMain.BestRatio,
+			PauseMessageButtons[i].Image.Height*AppMain.BestRatio
 		);
 		AppMain.myScene.RootWidget.AddChildLast(PauseMessageButtons[i]);
 	}
@@ -877,8 +877,8 @@ public class GameUI : GameObjectLink
 		VolumeButton.PivotType = PivotType.MiddleCenter;
 		VolumeButton.SetPosition(X,Y);
 		VolumeButton.SetSize(
-			(float)VolumeButton.Image.Width*AppMain.BestRatio,
-			(float)VolumeButton.Image.Height*AppMain.BestRatio
+			VolumeButton.Image.Width*AppMain.BestRatio,
+			VolumeButton.Image.Height*AppMain.BestRatio
 		);
 		VolumeButton.Alpha = 0.0f;
 		ImageFader.instance.FadeTo(VolumeButton,1.0f);
@@ -919,8 +919,8 @@ public class GameUI : GameObjectLink
 
 		IB.Image = IA;
 		IB.SetSize(
-			(float)IB.Image.Width*AppMain.BestRatio,
-			(float)IB.Image.Height*AppMain.BestRatio
+			IB.Image.Width*AppMain.BestRatio,
+			IB.Image.Height*AppMain.BestRatio
 		);
 	}
 
@@ -945,8 +945,8 @@ public class GameUI : GameObjectLink
 			PauseButton.PivotType = PivotType.MiddleCenter;
 			PauseButton.SetPosition(X,Y);
 			PauseButton.SetSize(
-				(float)PauseButton.Image.Width*AppMain.BestRatio,
-				(float)PauseButton.Image.Height*AppMain.BestRatio
+				PauseButton.Image.Width*AppMain.BestRatio,
+				PauseButton.Image.Height*AppMain.BestRatio
 			);
 			PauseButton.Alpha = 0.0f;
 			ImageFader.instance.FadeTo(PauseButton,1.0f);
@@ -1086,8 +1086,8 @@ public class GameUI : GameObjectLink
 		PanelBox.PivotType = PivotType.MiddleCenter;
 		PanelBox.SetPosition(X,Y);
 		PanelBox.SetSize(
-			(float)PanelBox.Image.Width*AppMain.BestRatio,
-			(float)PanelBox.Image.Height*AppMain.BestRatio
+			PanelBox.Image.Width*AppMain.BestRatio,
+			PanelBox.Image.Height*AppMain.BestRatio
 		);
 		PanelBox.Alpha = 0.0f;
 		ImageFader.instance.FadeTo(PanelBox,1.0f);
@@ -1123,8 +1123,8 @@ public class GameUI : GameObjectLink
 			MissileBox[i].Anchors = Anchors.Width;
 			MissileBox[i].PivotType = PivotType.MiddleCenter;
 			MissileBox[i].SetSize(
-				(float)MissileBox[i].Image.Width*AppMain.BestRatio,
-				(float)MissileBox[i].Image.Height*AppMain.BestRatio
+				MissileBox[i].Image.Width*AppMain.BestRatio,
+				MissileBox[i].Image.Height*AppMain.BestRatio
 			);
 			AppMain.myScene.RootWidget.AddChildLast(MissileBox[i]);
 			MissileBox[i].Alpha = 0.0f;
@@ -1168,7 +1168,7 @@ public class GameUI : GameObjectLink
 				MissileBox[i].SetPosition(X,Y);
 				// The next icon starts 10 units (scaled) before this one ends, so the icons
 				// overlap slightly.
-				X += ((float)MissileBox[i].Image.Width-10.0f)*AppMain.BestRatio;
+				X += (MissileBox[i].Image.Width-10.0f)*AppMain.BestRatio;
 				MissileBox[i].Visible = true;
 			}
 			else
@@ -1234,8 +1234,8 @@ public class GameUI : GameObjectLink
 			BombBox[i].Anchors = Anchors.Width;
 			BombBox[i].PivotType = PivotType.MiddleCenter;
 			BombBox[i].SetSize(
-				(float)BombBox[i].Image.Width*AppMain.BestRatio,
-				(float)BombBox[i].Image.Height*AppMain.BestRatio
+				BombBox[i].Image.Width*AppMain.BestRatio,
+				BombBox[i].Image.Height*AppMain.BestRatio
 			);
 			BombBox[i].Alpha = 0.0f;
 			ImageFader.instance.FadeTo(BombBox[i],1.0f);
@@ -1276,7 +1276,7 @@ public class GameUI : GameObjectLink
 			if (i<NumBombs)
 			{
 				BombBox[i].SetPosition(X,Y);
-				X += ((float)BombBox[i].Image.Width-10.0f)*AppMain.BestRatio;;
+				X += (BombBox[i].Image.Width-10.0f)*AppMain.BestRatio;
 				BombBox[i].Visible = true;
 			}
 			else
@@ -1339,8 +1339,8 @@ public class GameUI : GameObjectLink
 			Multipliers[i].Anchors = Anchors.Width;
 			Multipliers[i].PivotType = PivotType.MiddleCenter;
 			Multipliers[i].SetSize(
-				(float)Multipliers[i].Image.Width*AppMain.BestRatio,
-				(float)Multipliers[i].Image.Height*AppMain.BestRatio
+				Multipliers[i].Image.Width*AppMain.BestRatio,
+				Multipliers[i].Image.Height*AppMain.BestRatio
 			);
 			Multipliers[i].Alpha = 0.0f;
 			Multipliers[i].SetPosition(X,Y);

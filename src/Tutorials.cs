@@ -155,7 +155,7 @@ public class Tutorials :  GameObjectLink
 		
 		Tutorial.SetPosition(posx, posy);
 		// Sizes the box to the image in pixels.
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		// Start invisible so FadeTo fades in from zero.
 		Tutorial.Alpha = 0.0f;
 		
@@ -185,7 +185,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		
@@ -211,7 +211,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		
@@ -237,7 +237,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 
@@ -263,7 +263,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		ImageFader.instance.FadeTo(Tutorial, FadeAlpha);
@@ -288,7 +288,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		
@@ -314,7 +314,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		
@@ -340,7 +340,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		
@@ -366,7 +366,7 @@ public class Tutorials :  GameObjectLink
 		Tutorial.Visible = true;
 		
 		Tutorial.SetPosition(posx, posy);
-		Tutorial.SetSize((float)Tutorial.Image.Width, (float)Tutorial.Image.Height); //Defines the "clickable" area of the control
+		Tutorial.SetSize(Tutorial.Image.Width, Tutorial.Image.Height);
 		Tutorial.Alpha = 0.0f;
 		
 		

@@ -174,7 +174,7 @@ public class storage {
 	private static bool StorageSave(ref string SaveString)
 	{
 		// control
-		BuildSaveString(ref SaveString, "OptionSoundOn", (object)AppMain.OptionSoundOn);
+		BuildSaveString(ref SaveString, "OptionSoundOn", AppMain.OptionSoundOn);
 		
 		// Scores are written best first, so reloading them through AddScore rebuilds the same
 		// order. RHS and TLHS entries are interleaved, but each key is handled on its own.
@@ -183,23 +183,23 @@ public class storage {
 			int	score			= 0;
 			if(HighScoreData.GetScore(AppMain.GameModes.Relaxed,rank,ref score))
 			{
-				BuildSaveString(ref SaveString, "RHS", (object)score);
+				BuildSaveString(ref SaveString, "RHS", score);
 			}
 			if(HighScoreData.GetScore(AppMain.GameModes.TimeLimit,rank,ref score))
 			{
-				BuildSaveString(ref SaveString, "TLHS", (object)score);
+				BuildSaveString(ref SaveString, "TLHS", score);
 			}
 		}
 		
-		BuildSaveString(ref SaveString, "Tutorial1Done", (object)AppMain.Tutorial1Done);
-		BuildSaveString(ref SaveString, "Tutorial2Done", (object)AppMain.Tutorial2Done);
-		BuildSaveString(ref SaveString, "Tutorial3Done", (object)AppMain.Tutorial3Done);
-		BuildSaveString(ref SaveString, "Tutorial4Done", (object)AppMain.Tutorial4Done);
-		BuildSaveString(ref SaveString, "Tutorial5Done", (object)AppMain.Tutorial5Done);
-		BuildSaveString(ref SaveString, "Tutorial6Done", (object)AppMain.Tutorial6Done);
-		BuildSaveString(ref SaveString, "Tutorial7Done", (object)AppMain.Tutorial7Done);
-		BuildSaveString(ref SaveString, "Tutorial8Done", (object)AppMain.Tutorial8Done);	
-		BuildSaveString(ref SaveString, "Tutorial9Done", (object)AppMain.Tutorial9Done);	
+		BuildSaveString(ref SaveString, "Tutorial1Done", AppMain.Tutorial1Done);
+		BuildSaveString(ref SaveString, "Tutorial2Done", AppMain.Tutorial2Done);
+		BuildSaveString(ref SaveString, "Tutorial3Done", AppMain.Tutorial3Done);
+		BuildSaveString(ref SaveString, "Tutorial4Done", AppMain.Tutorial4Done);
+		BuildSaveString(ref SaveString, "Tutorial5Done", AppMain.Tutorial5Done);
+		BuildSaveString(ref SaveString, "Tutorial6Done", AppMain.Tutorial6Done);
+		BuildSaveString(ref SaveString, "Tutorial7Done", AppMain.Tutorial7Done);
+		BuildSaveString(ref SaveString, "Tutorial8Done", AppMain.Tutorial8Done);	
+		BuildSaveString(ref SaveString, "Tutorial9Done", AppMain.Tutorial9Done);	
 		return true;
 	}
 	
@@ -237,12 +237,12 @@ public class storage {
 				break;
 			}
 			case "RHS":{
-				ttemp=(int)Convert.ToInt32(value);
+				ttemp=Convert.ToInt32(value);
 				HighScoreData.AddScore(AppMain.GameModes.Relaxed, ttemp);
 				break;
 			}
 			case "TLHS":{
-				ttemp=(int)Convert.ToInt32(value);
+				ttemp=Convert.ToInt32(value);
 				HighScoreData.AddScore(AppMain.GameModes.TimeLimit, ttemp);
 				break;
 			}
