@@ -184,8 +184,8 @@ public class mainmenu : FEBase
 		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTap);
 		for (int i = 0; i < UIImages.Length; i++)
 		{
-			// The passed flag is true, which is presumably what the faders use to remove or free
-			// the widgets once they have faded. This screen only drops its references.
+			// With DestroyOnComplete true, the faders remove and dispose the widgets once they
+			// have faded. This screen only drops its references.
 			ImageFader.instance.FadeOff(UIImages[i], true);
 			UIImages[i] = null;
 		}
