@@ -8,7 +8,7 @@ using System.Text;
 /// </summary>
 public class Dictionary
 {
-	const string SAVE_FILE = "/Application/Resources/wordlist.txt";
+	const string WORD_LIST_FILE = "/Application/Resources/wordlist.txt";
 	private static byte[] inputData;
 	private static int inputDataSize;
 	private static string[] WordList;
@@ -17,14 +17,14 @@ public class Dictionary
 	public Dictionary()
 	{
 		Console.Write("Reading Dictionary\n");
-		using (FileStream fs = System.IO.File.Open(SAVE_FILE,System.IO.FileMode.Open, System.IO.FileAccess.Read))
+		using (FileStream fs = System.IO.File.Open(WORD_LIST_FILE,System.IO.FileMode.Open, System.IO.FileAccess.Read))
 		{
 			if (fs != null)
 			{
-				long breakSizeBytes = fs.Length;
-				inputData = new byte[breakSizeBytes];
-				fs.Read(inputData, 0, (int)breakSizeBytes);
-				inputDataSize = (int)breakSizeBytes;
+				long size = fs.Length;
+				inputData = new byte[size];
+				fs.Read(inputData, 0, (int)size);
+				inputDataSize = (int)size;
 				string WordListString = Encoding.ASCII.GetString(inputData);
 				WordListString = WordListString.Replace("\r","");
 				WordList = WordListString.Split('\n');
@@ -42,8 +42,7 @@ public class Dictionary
 		Console.Write("Reading Dictionary  DONE! " + WordList.Length.ToString() + " words!\n");
 		// Exact, case-sensitive match against the lines of the file, so callers must pass the same
 		// case the file uses.
-		bool ret = Array.IndexOf(WordList, word) >= 0;
-	    return ret;
+		return Array.IndexOf(WordList, word) >= 0;
 	}
 
 }

@@ -1354,8 +1354,7 @@ public class GameUI : GameObjectLink
 	{
 		Messenger<int>.RemoveListener("DisplayMultiplier",DisplayMultiplier);
 
-		int LaMax = 3;
-		for (int i = 0 ; i < LaMax; i++)
+		for (int i = 0 ; i < Multipliers.Length; i++)
 		{
 			ImageFader.instance.FadeOff(Multipliers[i],true);
 			Multipliers[i] = null;

@@ -166,8 +166,8 @@ public class cubemanager
 		
 		Console.Write( this + " started!\n");
 		
-		float PI      = 0.017453294f;
-		centerGameObject.transform.LocalRotation = Quaternion.RotationXyz(35*PI, 45*PI, 0);
+		float DegToRad = 0.017453294f;
+		centerGameObject.transform.LocalRotation = Quaternion.RotationXyz(35*DegToRad, 45*DegToRad, 0);
 		centerGameObject.transform.LocalPosition = new Vector3(0, 0, 0);
 		
 		// The six flags per cube mark which faces are on the outside. Cubes 0-8 are the z=0 layer,
@@ -237,11 +237,11 @@ public class cubemanager
 		
 		SetCubeLetters();
 		
-		int TI = CubeLayout[1,1,1];
-		int WWW = GetIndexNumber( 1, 1, 1 );
+		int centreData = CubeLayout[1,1,1];
+		int centreCube = GetIndexNumber( 1, 1, 1 );
 		
 		// Responsible for the highlight sprite display
-		Cubes[WWW].UpdateLetters( CubeDataList[TI] );
+		Cubes[centreCube].UpdateLetters( CubeDataList[centreData] );
 		
 		// Button broadcast system!
 		Messenger.AddListener("ARROWTL", ArrowTL);
@@ -1258,158 +1258,158 @@ public class cubemanager
 	/// </summary>
 	private SelectedSurfaceData MoveSSDLeft( SelectedSurfaceData ssd )
 	{
-		SelectedSurfaceData 		BA;
+		SelectedSurfaceData 		moved;
 		
-		BA = ssd;
+		moved = ssd;
 		
 		switch( ssd.surface )
 		{
 			case Surfaces.Top:
 				if( ssd.cx == 0 )
 				{
-					BA.surface = Surfaces.Left;
+					moved.surface = Surfaces.Left;
 				}
 				else
 				{
-					BA.cx -= 1;
+					moved.cx -= 1;
 				}
 			break;
 			
 			case Surfaces.Bottom:
 				if( ssd.cx == 0 )
 				{
-					BA.surface = Surfaces.Left;
+					moved.surface = Surfaces.Left;
 				}
 				else
 				{
-					BA.cx -= 1;
+					moved.cx -= 1;
 				}			
 			break;
 			
 			case Surfaces.Front:
 				if( ssd.cx == 0 )
 				{
-					BA.surface = Surfaces.Left;
+					moved.surface = Surfaces.Left;
 				}
 				else
 				{
-					BA.cx -= 1;
+					moved.cx -= 1;
 				}	
 				break;
 			
 			case Surfaces.Back:
 				if( ssd.cx == 0 )
 				{
-					BA.surface = Surfaces.Left;
+					moved.surface = Surfaces.Left;
 				}
 				else
 				{
-					BA.cx -= 1;
+					moved.cx -= 1;
 				}				
 			break;
 			
 			case Surfaces.Left:
 				if( ssd.cz == 0 )
 				{
-					BA.surface = Surfaces.Back;
+					moved.surface = Surfaces.Back;
 				}
 				else
 				{
-					BA.cz -= 1;
+					moved.cz -= 1;
 				}			
 			break;
 			
 			case Surfaces.Right:
 				if( ssd.cz == 0 )
 				{
-					BA.surface = Surfaces.Back;
+					moved.surface = Surfaces.Back;
 				}
 				else
 				{
-					BA.cz -= 1;
+					moved.cz -= 1;
 				}				
 			break;
 		}	
 
-		return BA;
+		return moved;
 	}
 	
 	private SelectedSurfaceData MoveSSDRight( SelectedSurfaceData ssd )
 	{
-		SelectedSurfaceData 		BA;
+		SelectedSurfaceData 		moved;
 		
-		BA = ssd;
+		moved = ssd;
 		
 		switch( ssd.surface )
 		{
 			case Surfaces.Top:
 				if( ssd.cx == 2 )
 				{
-					BA.surface = Surfaces.Right;
+					moved.surface = Surfaces.Right;
 				}
 				else
 				{
-					BA.cx += 1;
+					moved.cx += 1;
 				}
 			break;
 			
 			case Surfaces.Bottom:
 				if( ssd.cx == 2 )
 				{
-					BA.surface = Surfaces.Right;
+					moved.surface = Surfaces.Right;
 				}
 				else
 				{
-					BA.cx += 1;
+					moved.cx += 1;
 				}			
 			break;
 			
 			case Surfaces.Front:
 				if( ssd.cx == 2 )
 				{
-					BA.surface = Surfaces.Right;
+					moved.surface = Surfaces.Right;
 				}
 				else
 				{
-					BA.cx += 1;
+					moved.cx += 1;
 				}	
 				break;
 			
 			case Surfaces.Back:
 				if( ssd.cx == 2 )
 				{
-					BA.surface = Surfaces.Right;
+					moved.surface = Surfaces.Right;
 				}
 				else
 				{
-					BA.cx += 1;
+					moved.cx += 1;
 				}				
 			break;
 			
 			case Surfaces.Left:
 				if( ssd.cz == 2 )
 				{
-					BA.surface = Surfaces.Front;
+					moved.surface = Surfaces.Front;
 				}
 				else
 				{
-					BA.cz += 1;
+					moved.cz += 1;
 				}			
 			break;
 			
 			case Surfaces.Right:
 				if( ssd.cz == 2 )
 				{
-					BA.surface = Surfaces.Front;
+					moved.surface = Surfaces.Front;
 				}
 				else
 				{
-					BA.cz += 1;
+					moved.cz += 1;
 				}				
 			break;
 		}	
 
-		return BA;
+		return moved;
 	}
 
 	/// <summary>
@@ -1418,158 +1418,158 @@ public class cubemanager
 	/// </summary>
 	private SelectedSurfaceData MoveSSDUp( SelectedSurfaceData ssd )
 	{
-		SelectedSurfaceData 		BA;
+		SelectedSurfaceData 		moved;
 		
-		BA = ssd;
+		moved = ssd;
 		
 		switch( ssd.surface )
 		{
 			case Surfaces.Top:
 				if( ssd.cz == 0 )
 				{
-					BA.surface = Surfaces.Back;
+					moved.surface = Surfaces.Back;
 				}
 				else
 				{
-					BA.cz -= 1;
+					moved.cz -= 1;
 				}
 			break;
 			
 			case Surfaces.Bottom:
 				if( ssd.cz == 2 )
 				{
-					BA.surface = Surfaces.Front;
+					moved.surface = Surfaces.Front;
 				}
 				else
 				{
-					BA.cz += 1;
+					moved.cz += 1;
 				}			
 			break;
 			
 			case Surfaces.Front:
 				if( ssd.cy == 2 )
 				{
-					BA.surface = Surfaces.Top;
+					moved.surface = Surfaces.Top;
 				}
 				else
 				{
-					BA.cy += 1;
+					moved.cy += 1;
 				}	
 				break;
 			
 			case Surfaces.Back:
 				if( ssd.cy == 0 )
 				{
-					BA.surface = Surfaces.Bottom;
+					moved.surface = Surfaces.Bottom;
 				}
 				else
 				{
-					BA.cy -= 1;
+					moved.cy -= 1;
 				}				
 			break;
 			
 			case Surfaces.Left:
 				if( ssd.cy == 2 )
 				{
-					BA.surface = Surfaces.Top;
+					moved.surface = Surfaces.Top;
 				}
 				else
 				{
-					BA.cy += 1;
+					moved.cy += 1;
 				}			
 			break;
 			
 			case Surfaces.Right:
 				if( ssd.cy == 2 )
 				{
-					BA.surface = Surfaces.Top;
+					moved.surface = Surfaces.Top;
 				}
 				else
 				{
-					BA.cy += 1;
+					moved.cy += 1;
 				}						
 			break;
 		}	
 
-		return BA;
+		return moved;
 	}
 
 	private SelectedSurfaceData MoveSSDDown( SelectedSurfaceData ssd )
 	{
-		SelectedSurfaceData 		BA;
+		SelectedSurfaceData 		moved;
 		
-		BA = ssd;
+		moved = ssd;
 		
 		switch( ssd.surface )
 		{
 			case Surfaces.Top:
 				if( ssd.cz == 2 )
 				{
-					BA.surface = Surfaces.Front;
+					moved.surface = Surfaces.Front;
 				}
 				else
 				{
-					BA.cz += 1;
+					moved.cz += 1;
 				}
 			break;
 			
 			case Surfaces.Bottom:
 				if( ssd.cz == 0 )
 				{
-					BA.surface = Surfaces.Back;
+					moved.surface = Surfaces.Back;
 				}
 				else
 				{
-					BA.cz -= 1;
+					moved.cz -= 1;
 				}			
 			break;
 			
 			case Surfaces.Front:
 				if( ssd.cy == 0 )
 				{
-					BA.surface = Surfaces.Bottom;
+					moved.surface = Surfaces.Bottom;
 				}
 				else
 				{
-					BA.cy -= 1;
+					moved.cy -= 1;
 				}	
 				break;
 			
 			case Surfaces.Back:
 				if( ssd.cy == 2 )
 				{
-					BA.surface = Surfaces.Top;
+					moved.surface = Surfaces.Top;
 				}
 				else
 				{
-					BA.cy += 1;
+					moved.cy += 1;
 				}				
 			break;
 			
 			case Surfaces.Left:
 				if( ssd.cy == 0 )
 				{
-					BA.surface = Surfaces.Bottom;
+					moved.surface = Surfaces.Bottom;
 				}
 				else
 				{
-					BA.cy -= 1;
+					moved.cy -= 1;
 				}			
 			break;
 			
 			case Surfaces.Right:
 				if( ssd.cy == 0 )
 				{
-					BA.surface = Surfaces.Bottom;
+					moved.surface = Surfaces.Bottom;
 				}
 				else
 				{
-					BA.cy -= 1;
+					moved.cy -= 1;
 				}						
 			break;
 		}	
 
-		return BA;
+		return moved;
 	}
 	
 	private bool IsSurfaceSelected( SelectedSurfaceData ssd )
@@ -2147,7 +2147,7 @@ public class cubemanager
 		
 		Console.Write("RotateX\n");
 		
-		float PI      = 0.017453294f;
+		float DegToRad = 0.017453294f;
 		
 		// Copies the 3x3 slice at x == row out of CubeLayout, rotates it, and writes it back.
 		// After that, CubeLayout maps each slot position to the cube index that now sits there.
@@ -2199,11 +2199,11 @@ public class cubemanager
 				
 				if( Direction )
 				{
-					r.init( Quaternion.RotationX( 90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationX( 90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 				else
 				{
-					r.init( Quaternion.RotationX( -90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationX( -90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 			}
 		}
@@ -2363,7 +2363,7 @@ public class cubemanager
 		
 		Console.Write("RotateY\n");
 		
-		float PI      = 0.017453294f;
+		float DegToRad = 0.017453294f;
 		
 		int[,]			initial = new int[3,3];
 		
@@ -2407,11 +2407,11 @@ public class cubemanager
 				
 				if( Direction )
 				{
-					r.init( Quaternion.RotationY( 90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationY( 90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 				else
 				{
-					r.init( Quaternion.RotationY( -90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationY( -90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 			}
 		}
@@ -2495,7 +2495,7 @@ public class cubemanager
 		
 		Console.Write("RotateZ\n");
 		
-		float PI      = 0.017453294f;
+		float DegToRad = 0.017453294f;
 		
 		int[,]			initial = new int[3,3];
 		
@@ -2542,11 +2542,11 @@ public class cubemanager
 					// The sign is inverted compared with RotateX and RotateY: true animates -90
 					// degrees. The face remap in RotateLastSelectedSurfaceDataZ is inverted to
 					// match.
-					r.init( Quaternion.RotationZ( -90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationZ( -90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 				else
 				{
-					r.init( Quaternion.RotationZ( 90*PI ), CubeDataList[x], Cubes[xx] );
+					r.init( Quaternion.RotationZ( 90*DegToRad ), CubeDataList[x], Cubes[xx] );
 				}
 			}
 		}
@@ -2583,10 +2583,6 @@ public class cubemanager
 	/// </summary>
 	public LetterRotatation GetCorrectLetterRotation( Surfaces s, int RotatedToIndex )
 	{
-		LetterRotatation[]		RT2 = RotationTableTop;
-		
-		LetterRotatation		TMP = RT2[RotatedToIndex];
-		
-		return TMP;
+		return RotationTableTop[RotatedToIndex];
 	}
 }

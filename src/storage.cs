@@ -228,7 +228,7 @@ public class storage {
 	{	
 		// Unknown names fall through the switch and are ignored. A bad number or bool throws, and
 		// ParseSaveData catches it.
-		int ttemp=0;
+		int score=0;
 		
 		switch (param){
 			case "OptionSoundOn":{
@@ -237,13 +237,13 @@ public class storage {
 				break;
 			}
 			case "RHS":{
-				ttemp=Convert.ToInt32(value);
-				HighScoreData.AddScore(AppMain.GameModes.Relaxed, ttemp);
+				score=Convert.ToInt32(value);
+				HighScoreData.AddScore(AppMain.GameModes.Relaxed, score);
 				break;
 			}
 			case "TLHS":{
-				ttemp=Convert.ToInt32(value);
-				HighScoreData.AddScore(AppMain.GameModes.TimeLimit, ttemp);
+				score=Convert.ToInt32(value);
+				HighScoreData.AddScore(AppMain.GameModes.TimeLimit, score);
 				break;
 			}
 			
