@@ -629,8 +629,7 @@ public class cubemanager
 			TouchX = (int)ScreenWidth-1;
 		}
 		
-		// The row stride is a literal 480 and must equal ScreenWidth, or rows will misalign.
-		return CollisionData.Data[ (TouchY * 480) + TouchX ];
+		return CollisionData.Data[ (TouchY * (int)ScreenWidth) + TouchX ];
 	}
 	
 	private void TouchTap( TouchInformation TI )
